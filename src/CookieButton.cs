@@ -57,6 +57,7 @@ public class CookieButton : MonoBehaviour {
 			}
 			if (friendlyButton && lever != null) {
 				Debug.Log("ENABLING THE LEVER");
+				lever.MakeLeverActive();
 			}
 		}
 	}

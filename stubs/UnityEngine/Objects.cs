@@ -48,6 +48,9 @@ public sealed class GameObject : Object {
 
 	public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
+	// For the host, which shows an object's components.
+	public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
+
 	public T GetComponentInChildren<T>() where T : Component =>
 		GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
@@ -146,5 +149,5 @@ public class GUIStyle {
 }
 
 public class GUIStyleState {
-	public Color textColor;
+	public Color textColor = new Color(0, 0, 0, 1);
 }
