@@ -24,19 +24,20 @@ public class GameTests {
 	static SplashScreen Splash => Get<SplashScreen>("Splash");
 	int Count(string line) => log.ToString().Split('\n').Count(l => l.TrimEnd() == line);
 
-	// The GUI lines of one frame, without the title's two.
-	string[] Scores() {
+	// The lines of one GUI frame: the title's box and label, then the scoreboard.
+	string[] Gui() {
 		int start = log.ToString().Length;
 		Do("gui");
-		return log.ToString()[start..].Split('\n', StringSplitOptions.RemoveEmptyEntries).Skip(2).ToArray();
+		return log.ToString()[start..].Split('\n', StringSplitOptions.RemoveEmptyEntries);
 	}
+
+	string[] Scores() => Gui().Skip(2).ToArray();
 
 	[Fact]
 	public void TitleFadesThenLoadsLevel1AndOverlayFadesOut() {
-		Do("gui");
-		Assert.Contains("\"Permanence\" alpha 1\n", log.ToString());
-		Do("run 2.5", "gui");
-		Assert.Contains("\"Permanence\" alpha 0.504\n", log.ToString());
+		Assert.EndsWith("alpha 1", Gui()[1]);
+		Do("run 2.5");
+		Assert.EndsWith("alpha 0.504", Gui()[1]);
 		Assert.Null(Find("Player0"));
 		Do("run 2.6");
 		Assert.Equal(1, Splash.currentLevel);

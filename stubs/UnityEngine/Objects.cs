@@ -7,7 +7,6 @@ public class Object {
 	public virtual string name { get; set; }
 
 	public static void Destroy(Object obj) {
-		if (obj is Component component) { component.gameObject.components.Remove(component); return; }
 		var gameObject = (GameObject)obj;
 		gameObject.destroyed = true;
 		Engine.objects.Remove(gameObject);
