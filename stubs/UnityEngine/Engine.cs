@@ -85,7 +85,7 @@ public static class Engine {
 			Call(behaviour, "Start");
 		}
 		Send("FixedUpdate");
-		foreach (var body in objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
+		foreach (var body in Object.FindObjectsOfType<Rigidbody>())
 			body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
 		Send("Update");
 		foreach (var c in coroutines.ToList().Where(c => c.frame < frame))
@@ -128,8 +128,7 @@ public static class Engine {
 			Call(behaviour, method);
 	}
 
-	static List<MonoBehaviour> Behaviours() =>
-		objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+	static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
 	internal static void Call(MonoBehaviour behaviour, string name, object value = null) {
 		var method = behaviour.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
