@@ -25,6 +25,7 @@ public class BunScript : MonoBehaviour {
 			{
 				object1.GetComponent<Movement>().speed = 20.0f;
 				end_time_1 = 0;
+				object1 = null;
 			}
 		}
 		if (object2 != null) {
@@ -33,6 +34,7 @@ public class BunScript : MonoBehaviour {
 			{
 				object2.GetComponent<Movement>().speed = 20.0f;
 				end_time_2 = 0;
+				object2 = null;
 			}
 		}
 	}
@@ -42,8 +44,9 @@ public class BunScript : MonoBehaviour {
 		{ 
 			col.gameObject.GetComponent<Movement>().speed = col.gameObject.GetComponent<Movement>().speed * 0.5f;
 			
-			// Slot one is reused once its timer has been cleared to zero.
-			if(object1 == null || end_time_1 == 0)
+			// Slot one is reused once its timer has been cleared to zero, and a player already in
+			// slot one has its timer restarted there.
+			if(object1 == null || end_time_1 == 0 || object1 == col.gameObject)
 			{
 				object1 = col.gameObject;
 				// The int cast truncates Time.time, so entering at 12.7 gives an end of 22, a

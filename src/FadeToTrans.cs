@@ -66,6 +66,7 @@ public class FadeToTrans : MonoBehaviour {
 			gameObject.renderer.material.mainTexture = p1Texture;
 			break;
 		}
+		gameObject.renderer.material.color = myColor;
 
 		Debug.Log ("Start done");
 

@@ -32,14 +32,12 @@ public class SplashScreen: MonoBehaviour {
 	void Start () {
 		//destroy extra objects of splash screen type
 		SplashScreen[] objects = FindObjectsOfType<SplashScreen>();
-		// Keeps the first instance, so the level counter survives scenes that bring their own
-		// SplashScreen.
+		// A newer instance removes itself, so the persistent one and its level counter survive
+		// scenes that bring their own SplashScreen.
 		if (objects.Length>1)
 		{
-			for(int i =1; i<objects.Length; i++)
-			{
-				Destroy (objects[i].gameObject);
-			}
+			Destroy (gameObject);
+			return;
 		}
 
 		DontDestroyOnLoad(this);
@@ -132,7 +130,8 @@ public class SplashScreen: MonoBehaviour {
 		if (maxLevel < currentLevel) {
 						Debug.Log ("Game complete, loading menu");
 						currentLevel = 0;
-						RestartLevel();
+						fadeStart = Time.time;
+						StartCoroutine(RestartLevel());
 
 				} else {
 						Debug.Log("Game complete, going to next level");

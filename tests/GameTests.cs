@@ -229,6 +229,9 @@ public class GameTests {
 		Assert.Equal(10, Get<Movement>("Player1").speed);
 		Do("run 0.2");
 		Assert.Equal(20, Get<Movement>("Player1").speed);
+		Get<Movement>("Player1").speed = 5;
+		Do("run 0.1");
+		Assert.Equal(5, Get<Movement>("Player1").speed);
 	}
 
 	[Fact]
@@ -239,17 +242,21 @@ public class GameTests {
 		Do("run 10");
 		Assert.Equal(20, Get<Movement>("Player0").speed);
 		Assert.Equal(20, Get<Movement>("Player1").speed);
+		Do("enter Player0 Bun", "enter Player1 Bun", "enter Player0 Bun", "run 10.1");
+		Assert.Equal(20, Get<Movement>("Player1").speed);
 	}
 
 	[Fact]
-	public void SplashCounterWrapsAndKeepsFirstInstance() {
+	public void GameCompleteShowsTitleAgainWithTheSameSplashThenLevel1() {
 		Do("run 5.1", "key b", "run 1", "key b", "run 1", "key b", "run 0.02");
-		Assert.Equal(0, Splash.currentLevel);
 		var first = Splash;
-		Do("run 0.1");
-		Assert.Equal(1, Splash.currentLevel);
-		Application.LoadLevel("Level0");
-		Do("run 0.02");
+		Assert.Equal(0, first.currentLevel);
+		Do("run 0.6");
+		Assert.Equal(2, Count("Building Level0"));
 		Assert.Same(first, UnityEngine.Object.FindObjectsOfType<SplashScreen>().Single());
+		Assert.Null(Find("Player0"));
+		Do("run 4.5");
+		Assert.Equal(1, first.currentLevel);
+		Assert.NotNull(Find("Player0"));
 	}
 }
